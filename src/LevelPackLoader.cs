@@ -1,0 +1,83 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/* 
+ * Class for retrieving in levelPacksConfig, sending the index of the pack that should be returned. 
+ * It also does the pretreatment of the levelNames to be loaded in the game.
+ */
+[System.Serializable]
+public class LevelPack
+{
+    public int packId;
+    public Color32 colorPrimaryPack;
+    public Color32 colorSecundaryPack;
+    public List<string> levels = new List<string>();
+}
+
+public class LevelPackLoader
+{
+    GameManager _gameManager;
+    RemoteConfig _remoteConfig;
+    LevelPack levelPack = new LevelPack();
+    public List<string> levelNames = new List<string>();
+    public List<Color> colorPrimaryPack = new List<Color>();
+    public List<Color> colorSecundaryPack = new List<Color>();
+
+    public LevelPackLoader(GameManager gameManager, RemoteConfig remoteConfig)
+    {
+        GameManager = gameManager;
+        RemoteConfig = _gameManager._remoteConfig;
+        SaveLevelsIndexInList();
+    }
+
+    public GameManager GameManager
+    {
+        get { return _gameManager; }
+        set { _gameManager = value; }
+    }
+
+    public RemoteConfig RemoteConfig
+    {
+        get { return _remoteConfig; }
+        set { _remoteConfig = value; }
+    }
+    public LevelPack LoadLevelPackConfig(int packCount)
+    {
+        string _jsonPack = _remoteConfig.GetPackJson(packCount);
+        
+        LevelPack lPack = JsonUtility.FromJson<LevelPack>(_jsonPack);
+        return lPack;
+    }
+    public int GetPacksCount()
+    {
+        return _remoteConfig.GetNumberOfPacks();
+    }
+
+    private void SaveLevelsIndexInList()
+    {
+        for(int packCount = 0; packCount < GetPacksCount(); packCount++)
+        {
+            for (int levelCount = 0; levelCount < LoadLevelPackConfig(packCount).levels.Count; levelCount++)
+            {
+                levelNames.Add(LoadLevelPackConfig(packCount).levels[levelCount]);
+                colorPrimaryPack.Add(LoadLevelPackConfig(packCount).colorPrimaryPack);
+                colorSecundaryPack.Add(LoadLevelPackConfig(packCount).colorSecundaryPack);
+            }
+        }
+        MakeChangeColorIn10();
+    }
+    public int CountLevels()
+    { 
+        return levelNames.Count;
+    }
+
+
+    public void MakeChangeColorIn10()
+    {
+        colorPrimaryPack.RemoveAt(0);
+        colorPrimaryPack.Add(colorPrimaryPack[colorPrimaryPack.Count - 1]);
+
+        colorSecundaryPack.RemoveAt(0);
+        colorSecundaryPack.Add(colorSecundaryPack[colorSecundaryPack.Count - 1]);
+    }
+}

@@ -499,6 +499,7 @@ public class GameManager : MonoBehaviour
 
 	public void ActivateLevelEditor ()
 	{
+		levelEditor.EditLevel ();
 	}
 
 	public void SaveLevelChanges ()

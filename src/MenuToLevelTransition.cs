@@ -28,6 +28,7 @@ public class MenuToLevelTransition {
             _gameManager.colorManager.UpdateColors();
             foreach (var obj in _gameManager.objectsFromLevel)
             {
+                obj.SetActive(true);
                 if (obj.name != "txt_Level")
                     obj.GetComponent<Animator>().Play("ButtonAnim", 0, 0);
                 else

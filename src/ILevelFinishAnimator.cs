@@ -1,0 +1,5 @@
+public interface ILevelFinishAnimator
+{
+	void ProcessInput ();
+	void Animate ();
+}

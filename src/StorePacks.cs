@@ -1,0 +1,6 @@
+public class StorePacks
+{
+	public StorePacks (RemoteConfig remoteConfig)
+	{
+	}
+}

@@ -76,8 +76,11 @@ namespace UnityEngine
 
 		public bool activeInHierarchy { get { return activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
 
+		// An animator starts again when its object is shown.
 		public void SetActive (bool value)
 		{
+			if (value && !activeSelf)
+				components.OfType<Animator> ().ToList ().ForEach (a => a.Play (a.state, 0, 0));
 			activeSelf = value;
 		}
 

@@ -18,8 +18,10 @@ public class PlayServices
 	{
 		_signedIn = PlayGamesPlatform.SignIn ();
 		var savedGame = _signedIn ? PlayGamesPlatform.Load (SAVED_GAME_NAME) : null;
-		if (savedGame != null)
+		if (savedGame != null) {
 			_gameManager.RestoreSavedGame (SavedGame.FromJson (savedGame));
+			_gameManager.UpdateHintText ();
+		}
 	}
 
 	public void SaveState (PlayerData playerData)

@@ -1,7 +1,7 @@
 using System;
 using System.IO;
-using System.Linq;
 using Billing;
+using PlayGames;
 using UnityEngine;
 using Xunit;
 
@@ -196,5 +196,128 @@ public class GameTests
 		Assert.False (Engine.quit);
 		Play ("press ButtonHome\nwait 1\nkey Escape");
 		Assert.True (Engine.quit);
+	}
+
+	[Fact]
+	public void HintsPlayTheSolutionsFirstStepsUntilTheLevelIsSolved ()
+	{
+		Restart (59);
+		Assert.Contains ("hintText: HINT(2)", Play ("press PlayUnlockedLevelButton\nwait 3\npress LoadStepSolution\nwait 1\nshow"));
+		Assert.False (Gm.finishLevel);
+		Play ("press LoadStepSolution\nwait 1");
+		Assert.True (Gm.finishLevel);
+	}
+
+	[Fact]
+	public void NoHintsLeftOpensTheStore ()
+	{
+		Restart (0, 0);
+		Play ("press PlayUnlockedLevelButton\nwait 3\npress LoadStepSolution");
+		Assert.True (Gm.panelBuy.activeSelf);
+	}
+
+	[Fact]
+	public void TheStoreShowsTheHintsAndClosesBackToItsScreen ()
+	{
+		var store = Play ("press OpenPanelBuy\nshow");
+		Assert.Contains ("screen store", store);
+		Assert.Contains ("numberOfHintsOnStore: 3 HINTS.\nnHintsPack1: 5 HINTS\nnHintsPack2: 15 HINTS\nnHintsPack3: 40 HINTS\nnHintsAd: 2 HINTS\n", store);
+		Assert.DoesNotContain ("HINTS", Play ("press ClosePanelBuy\nshow"));
+		Assert.Equal (GameManager.Screens.menu, Gm.screens);
+	}
+
+	[Fact]
+	public void BuyingAddsTheHintsOnlyWhenPaid ()
+	{
+		Assert.Contains ("hints 3", Play ("press BuyPack1\nshow"));
+		Store.paid = true;
+		Assert.Contains ("HintAlert: +15 HINTS", Play ("press BuyPack2\nshow"));
+		Host.Build ();
+		Assert.Contains ("hintText: HINT(18)", Play ("show"));
+	}
+
+	[Fact]
+	public void ARewardedAdAddsHints ()
+	{
+		Assert.Contains ("HintAlert: +2 HINTS", Play ("press WatchAdHint\nshow"));
+		Host.Build ();
+		Assert.Contains ("hintText: HINT(5)", Play ("show"));
+	}
+
+	[Fact]
+	public void AnInterstitialIsShownEveryFewFinishedLevels ()
+	{
+		Restart (2);
+		Assert.Contains ("ad: video", Play ("press PlayUnlockedLevelButton\nwait 3\ntap 0 0\ntap 2 0\nwait 4\ntap 1 0\ntap 1 2\nwait 4\ntap 2 0\ntap 0 0\nwait 4"));
+		Assert.Equal (5, Gm.playerData.UnlockedLevel);
+	}
+
+	[Fact]
+	public void ARecordedSolutionIsPlayedByTheHints ()
+	{
+		var file = Path.Combine (Application.dataPath, "Resources/Solutions/2.json");
+		var shipped = File.ReadAllText (file);
+		try {
+			Restart (1);
+			Play ("press PlayUnlockedLevelButton\nwait 3\npress EnableOrDisableSaveSolution\ntap 1 2\ntap 0 2\ntap 1 0\ntap 2 0\npress SaveSolution\nwait 4");
+			Assert.Equal (Color.green, Gm.saveSolutionsBtn.color);
+			Assert.Contains ("#1.\n...\n.1G\n", Play ("press ButtonBackLevel\nwait 1\npress LoadStepSolution\nwait 1\nshow"));
+		} finally {
+			File.WriteAllText (file, shipped);
+		}
+	}
+
+	[Fact]
+	public void TheLevelEditorAddsAndRemovesBoxesAndGoalsThenSavesTheLevel ()
+	{
+		var file = Path.Combine (Application.dataPath, "Resources/1.json");
+		var shipped = File.ReadAllText (file);
+		try {
+			Play ("press PlayUnlockedLevelButton\nwait 3\npress ActivateLevelEditor");
+			Assert.False (Gm.inputHandler.inputEnabled);
+			var edited = ".1.\n2G.\n...\n";
+			Assert.Contains (edited, Play ("tap 1 2\ntap 1 2\ntap 1 2 LeftAlt\ntap 2 2\ntap 2 2 LeftAlt\ntap 1 1 A\ntap 2 1 LeftAlt\nshow"));
+			Play ("press ActivateLevelEditor\npress SaveLevelChanges\nwait 1");
+			Assert.True (Gm.inputHandler.inputEnabled);
+			Assert.Contains (edited, Play ("show"));
+			Assert.Contains ("screen level, level 2", Play ("tap 0 1\ntap 2 1\nwait 4\nshow"));
+		} finally {
+			File.WriteAllText (file, shipped);
+		}
+	}
+
+	[Fact]
+	public void TwoLevelsSwitchPlaces ()
+	{
+		Restart (2);
+		Play ("press PlayUnlockedLevelButton\nwait 3\npress ButtonBackLevel\nwait 1\npress SaveLevel1Position\npress ButtonNextLevel\nwait 1\npress SaveLevel2Position");
+		Assert.Contains ("level 3, unlocked 3 of 100, hints 3\n.1.\n...\n.1G\n", Play ("press ReplaceLevelPosition\nwait 1\nshow"));
+		Assert.Contains ("level 2, unlocked 3 of 100, hints 3\n...\n...\n2.G\n", Play ("press ButtonBackLevel\nwait 1\nshow"));
+		Play ("press ButtonHome\nwait 1\npress PlayUnlockedLevelButton\nwait 3\npress ReplaceLevelPosition\nwait 1");
+		Assert.Equal ("3", Gm.levelPackLoader.levelNames [1]);
+	}
+
+	[Fact]
+	public void SigningInRestoresASavedGameWithMoreProgress ()
+	{
+		Play ("press LoginPlayServices\npress PlayUnlockedLevelButton\nwait 3\npress LoadStepSolution\nwait 4");
+		PlayerPrefs.DeleteAll ();
+		Host.Build ();
+		Assert.Contains ("unlocked 2 of 100, hints 2\nnumberOfLevelMenu: 2\nhintText: HINT(2)\n", Play ("press LoginPlayServices\nshow"));
+		Restart (5);
+		Assert.Contains ("Could not restore", Play ("press LoginPlayServices"));
+		Assert.Equal (5, Gm.playerData.UnlockedLevel);
+	}
+
+	[Fact]
+	public void EachFinishedLevelIsSavedOnceSignedInAndLogged ()
+	{
+		Assert.Contains ("analytics: app version 1.0\n", _output.ToString ());
+		var output = Play ("press PlayUnlockedLevelButton\nwait 3\ntap 0 1\ntap 2 1\nwait 4");
+		Assert.Null (PlayGamesPlatform.Load ("progress"));
+		Assert.Contains ("analytics: level finished 1\n", output);
+		Assert.Contains ("analytics: unlocked level 2, hints 3\n", output);
+		Play ("press LoginPlayServices\ntap 1 0\ntap 2 0\nwait 4");
+		Assert.Equal ("{\"UnlockedLevel\":2,\"Hints\":3}", PlayGamesPlatform.Load ("progress"));
 	}
 }

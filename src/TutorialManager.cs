@@ -35,7 +35,9 @@ public class TutorialManager : MonoBehaviour
 	{
 		modes = Modes.Tutorial;
 		_text.text = "TAP THE BLOCK";
-		yield break;
+		while (_gameManager.playerData.CurrentLevel == 0)
+			yield return null;
+		_text.text = string.Empty;
 	}
 
 	public IEnumerator pressPieceTutorial ()

@@ -11,7 +11,6 @@ public class SolutionRecorder
 
 	public string numberOfLevel
 	{
-		get { return _numberOfLevel; }
 		set {
 			_numberOfLevel = value;
 			_solution = new Solution ();

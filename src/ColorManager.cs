@@ -6,13 +6,11 @@ using UnityEngine;
 public class ColorManager
 {
 	PlayerData _playerData;
-	GameManager _gameManager;
 	LevelPackLoader _levelPackLoader;
 
 	public ColorManager (PlayerData playerData, GameManager gameManager, LevelPackLoader levelPackLoader)
 	{
 		_playerData = playerData;
-		_gameManager = gameManager;
 		_levelPackLoader = levelPackLoader;
 	}
 

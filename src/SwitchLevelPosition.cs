@@ -27,8 +27,7 @@ public class SwitchLevelPosition
 		var levelName = levelNames [_level1];
 		levelNames [_level1] = levelNames [_level2];
 		levelNames [_level2] = levelName;
-		_gameManager.solutionLoader.ReadSolution (levelNames [level]);
-		_gameManager.StartCoroutine (_gameManager.loadLevelFromJson.LoadFromJson (levelNames [level], _gameManager));
+		_gameManager.uiButtons.LoadLevel (level);
 	}
 
 	public void ResetValues ()

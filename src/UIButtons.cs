@@ -85,7 +85,7 @@ public class UIButtons
 			LoadLevel (_gameManager.playerData.CurrentLevel + 1);
 	}
 
-	void LoadLevel (int level)
+	public void LoadLevel (int level)
 	{
 		_gameManager.playerData.CurrentLevel = level;
 		var levelName = _gameManager.levelPackLoader.levelNames [level];

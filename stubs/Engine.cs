@@ -248,7 +248,7 @@ namespace UnityEngine
 		public static void Frame ()
 		{
 			Time.frameCount++;
-			var behaviours = GameObject.all.ToList ().SelectMany (g => g.components).OfType<MonoBehaviour> ().ToList ();
+			var behaviours = GameObject.all.SelectMany (g => g.components).OfType<MonoBehaviour> ().ToList ();
 			foreach (var b in behaviours.Where (b => !b.started && Live (b)).ToList ()) {
 				b.started = true;
 				Call (b, "Start");

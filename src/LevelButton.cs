@@ -44,7 +44,8 @@ public class LevelButton : MonoBehaviour
     }
     public void Click()
     {
-        gameManager.screens = GameManager.Screens.level;
+        if (!locked)
+            gameManager.screens = GameManager.Screens.level;
         StartCoroutine(SelectLevel());
         gameManager.soundManager.PlayUITouch();
         gameManager.ActivateSwitchBtns();
@@ -65,10 +66,10 @@ public class LevelButton : MonoBehaviour
             gameManager.objectFromMenu.SetActive(false);
             gameManager.packs.gameObject.SetActive(false);
             gameManager.StartCoroutine(gameManager.menuToLevelTransition.BeginTransition(mono, gameManager.playerData.CurrentLevel));
-        }
-        gameManager.konamiManager.OnOffKonamiObjects();
+            gameManager.konamiManager.OnOffKonamiObjects();
 
-        gameManager.screens = GameManager.Screens.level;
+            gameManager.screens = GameManager.Screens.level;
+        }
 
     }
 }

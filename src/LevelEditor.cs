@@ -33,7 +33,7 @@ public class LevelEditor : MonoBehaviour
             width = _gameManager.board.GetLength(0);
             height = _gameManager.board.GetLength(1);
 
-            if (touchPosition.x > 0 && touchPosition.x < width && touchPosition.y > 0 && touchPosition.y < height)
+            if (x >= 0 && x < width && y >= 0 && y < height)
             {
 
                 if (Input.GetKey(KeyCode.LeftAlt))

@@ -38,9 +38,12 @@ public class PackSelection : MonoBehaviour
 		niveis = true;
 		contentPacks.gameObject.SetActive (false);
 		contentNiveis.gameObject.SetActive (true);
+		var first = 0;
+		for (int pack = 0; pack < id; pack++)
+			first += gameManager.levelPackLoader.LoadLevelPackConfig (pack).levels.Count;
 		var levels = gameManager.levelPackLoader.LoadLevelPackConfig (id).levels.Count;
 		for (int i = 0; i < levels; i++)
-			Add (levelButton_prefab, contentNiveis, _levelButtons).GetComponent<LevelButton> ().Init (id * levels + i, gameManager.playerData.UnlockedLevel);
+			Add (levelButton_prefab, contentNiveis, _levelButtons).GetComponent<LevelButton> ().Init (first + i, gameManager.playerData.UnlockedLevel);
 	}
 
 	public void DeleteLevelSelectionButtons ()

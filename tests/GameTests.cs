@@ -148,9 +148,11 @@ public class GameTests
 		Assert.Contains ("PackButton: PACK 1\nPackButton: 2/20\n", packs);
 		Assert.Contains ("PackButton: PACK 2\nPackButton: 0/20\n", packs);
 		Assert.Equal (20, Play ("pack 1\nwait 1\npack 0\nwait 1\nshow").Split ("LevelButton:").Length - 1);
-		Play ("level 3\nwait 1");
+		Assert.Contains ("screen levelSelection", Play ("level 3\nwait 1\nshow"));
 		Assert.True (Gm.packs.niveis);
 		Assert.Contains ("screen level, level 2, unlocked 2 of 100", Play ("level 2\nwait 3\nshow"));
+		Play ("press ButtonHome\nwait 1");
+		Assert.Equal (3, GameObject.FindGameObjectsWithTag ("Konami").Length);
 		Host.Build ();
 		Play ("press LevelSelection\nwait 1\npack 0\nwait 1\npress PackBack\nwait 1");
 		Assert.Contains ("PackButton: PACK 1", Play ("show"));
@@ -275,8 +277,10 @@ public class GameTests
 		try {
 			Play ("press PlayUnlockedLevelButton\nwait 3\npress ActivateLevelEditor");
 			Assert.False (Gm.inputHandler.inputEnabled);
-			var edited = ".1.\n2G.\n...\n";
-			Assert.Contains (edited, Play ("tap 1 2\ntap 1 2\ntap 1 2 LeftAlt\ntap 2 2\ntap 2 2 LeftAlt\ntap 1 1 A\ntap 2 1 LeftAlt\nshow"));
+			var edited = ".1.\n2G.\n1..\n";
+			var screen = Play ("tap 1 2\ntap 1 2\ntap 1 2 LeftAlt\ntap 2 2\ntap 2 2 LeftAlt\ntap 1 1 A\ntap 2 1 LeftAlt\ntap 2.6 1\ntap 0 0\nshow");
+			Assert.Contains (edited, screen);
+			Assert.DoesNotContain ("Exception", screen);
 			Play ("press ActivateLevelEditor\npress SaveLevelChanges\nwait 1");
 			Assert.True (Gm.inputHandler.inputEnabled);
 			Assert.Contains (edited, Play ("show"));

@@ -304,7 +304,7 @@ public class GameManager : MonoBehaviour
 
 	public void NoPiecesPlayRestartAnimation ()
 	{
-		if ((GameObject.FindGameObjectsWithTag ("touchable").Length) <= 0) {
+		if (GameObject.FindGameObjectsWithTag ("touchable").Length <= 0) {
 			restart.Play("Restart",0,0);
 		}
 		else {
@@ -358,7 +358,7 @@ public class GameManager : MonoBehaviour
 
 	public void UpdateFillAndText ()
 	{
-		progressBarFill.fillAmount = (float)(playerData.UnlockedLevel + 1) / (float)playerData.MaxLevel;
+		progressBarFill.fillAmount = (float)(playerData.UnlockedLevel + 1) / playerData.MaxLevel;
 		numberOfLevelMenu.text = "" + (playerData.UnlockedLevel + 1);
 	}
 

@@ -13,7 +13,7 @@ public class Goal
 
     public bool IsInline (RangeElement rangeElement)
     {
-      	return rangeElement != null && (rangeElement.position.Equals((object)position) || IsInlineAbove(rangeElement) || IsInlineBelow(rangeElement) || IsInlineToLeftOf(rangeElement) || IsInlineToRightOf(rangeElement));   
+      	return rangeElement != null && (rangeElement.position.Equals(position) || IsInlineAbove(rangeElement) || IsInlineBelow(rangeElement) || IsInlineToLeftOf(rangeElement) || IsInlineToRightOf(rangeElement));   
     }
 
     public bool IsNotInline (RangeElement rangeElement)

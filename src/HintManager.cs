@@ -4,9 +4,6 @@ public class HintManager
 
 	public int GetHintPersistance (int currentLevel)
 	{
-		int aux = hintsPersistance[currentLevel];
-		aux++;
-		hintsPersistance[currentLevel]=aux;
-		return hintsPersistance[currentLevel];
+		return ++hintsPersistance[currentLevel];
 	}
 }

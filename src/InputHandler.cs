@@ -31,12 +31,7 @@ public class InputHandler : MonoBehaviour
 
 	void ProcessDirections ()
 	{
-		Transform selectedTransform;
-		if (gameManager.GetSelectedTransform () != null) {
-			selectedTransform = gameManager.GetSelectedTransform ();
-		} else {
-			selectedTransform = null;
-		}
+		Transform selectedTransform = gameManager.GetSelectedTransform ();
 		bool selectingDirection = gameManager.IsSelectingDirection ();
 
 		if (Input.GetMouseButtonDown (0) && inputEnabled) {
@@ -112,8 +107,7 @@ public class InputHandler : MonoBehaviour
 
 	public Vector3 CheckTouchPosition (Vector3 touchPosition)
 	{
-		Vector3 touchPos = Camera.main.ScreenToWorldPoint (touchPosition);
-		return touchPos;
+		return Camera.main.ScreenToWorldPoint (touchPosition);
 	}
 
 	public bool TouchInsideOfBoard ()
@@ -129,7 +123,6 @@ public class InputHandler : MonoBehaviour
 
 	public Transform CheckTouch (Vector3 touchPosition)
 	{
-		Transform mTouchTransform;
 		Vector3 touchPos = Camera.main.ScreenToWorldPoint (touchPosition);
 
 		Collider2D touchedCollider = Physics2D.OverlapPoint (touchPos);
@@ -137,7 +130,6 @@ public class InputHandler : MonoBehaviour
 		if (touchedCollider == null || touchedCollider.tag == "Finish" || touchedCollider.tag == "Blocks")
 			return null;
 
-		mTouchTransform = touchedCollider.transform;
-		return mTouchTransform;
+		return touchedCollider.transform;
 	}
 }

@@ -44,7 +44,7 @@ public class KonamiManager : MonoBehaviour
 
 	void Update ()
 	{
-		if ((Input.GetMouseButtonDown(0))) {
+		if (Input.GetMouseButtonDown(0)) {
 			CheckTouch (Input.mousePosition);
 		}
 	}

@@ -76,7 +76,7 @@ public class LastLevelFinishAnimator : MonoBehaviour, ILevelFinishAnimator
     {
         StartCoroutine(FadeOutControls());
 
-        var bgElementCount = (float)_backgroundElementManager.backgroundElements.Count;
+        var bgElementCount = _backgroundElementManager.backgroundElements.Count;
         var timePerElement = BACKGROUND_DISAPPEAR_TIME_SECS / bgElementCount;
         var lastTimeCheckPoint = Time.realtimeSinceStartup;
         var timeCounter = timePerElement;
@@ -125,9 +125,8 @@ public class LastLevelFinishAnimator : MonoBehaviour, ILevelFinishAnimator
     private IEnumerator RemoveExpandedBlocksAndShowEndState()
     {
         var blocks = GameObject.FindGameObjectsWithTag("Blocks");
-        var boxes = GameObject.FindGameObjectsWithTag("Blocks");
 
-        foreach (var block in boxes)
+        foreach (var block in blocks)
         {
             AnimateFlyAwayExit(block);
             if (block.GetComponent<Box>() != null)

@@ -31,7 +31,7 @@ public class LevelButton : MonoBehaviour
     public void Init(int level, int unlockedLevel)
     {
         this.level = level;
-        txt_Level.text = ((level + 1).ToString());
+        txt_Level.text = (level + 1).ToString();
         if (unlockedLevel < level)
         {
             locked = true;

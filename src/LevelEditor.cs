@@ -47,7 +47,7 @@ public class LevelEditor : MonoBehaviour
                         var range = _gameManager.board[x, y].GetComponent<Box>().extendBox;
                         range--;
                         _gameManager.board[x, y].GetComponent<Box>().extendBox = range;
-                        _gameManager.board[x, y].GetComponent<Box>().text.text = (range).ToString();
+                        _gameManager.board[x, y].GetComponent<Box>().text.text = range.ToString();
                         if (range < 1)
                         {
                             Destroy(_gameManager.board[x, y]);
@@ -77,7 +77,7 @@ public class LevelEditor : MonoBehaviour
                         var range = _gameManager.board[x, y].GetComponent<Box>().extendBox;
                         range++;
                         _gameManager.board[x, y].GetComponent<Box>().extendBox = range;
-                        _gameManager.board[x, y].GetComponent<Box>().text.text = (range).ToString();
+                        _gameManager.board[x, y].GetComponent<Box>().text.text = range.ToString();
                     }
                 }
                 
@@ -122,7 +122,6 @@ public class LevelEditor : MonoBehaviour
 
     Vector3 CheckTouchPosition(Vector3 touchPosition)
     {
-        Vector3 position = Camera.main.ScreenToWorldPoint(touchPosition);
-        return position;
+        return Camera.main.ScreenToWorldPoint(touchPosition);
     }
 }

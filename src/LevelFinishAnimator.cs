@@ -99,7 +99,7 @@ public class LevelFinishAnimator : MonoBehaviour, ILevelFinishAnimator
         var timeCounter = timePerElement;
         var waitForTimePerElementSeconds = new WaitForSeconds(timePerElement);
 
-        foreach (var block in GameObject.FindGameObjectsWithTag("Blocks"))
+        foreach (var block in blocks)
         {
             timeCounter += Time.realtimeSinceStartup - lastTimeCheckPoint;
             lastTimeCheckPoint = Time.realtimeSinceStartup;
@@ -136,7 +136,7 @@ public class LevelFinishAnimator : MonoBehaviour, ILevelFinishAnimator
                 _gameManager.playerData.UnlockedLevel++;
             }
             StopAllCoroutines();
-            string levelToLoad = (_gameManager.levelPackLoader.levelNames[_gameManager.playerData.CurrentLevel]);
+            string levelToLoad = _gameManager.levelPackLoader.levelNames[_gameManager.playerData.CurrentLevel];
             _gameManager.solutionLoader.ReadSolution(levelToLoad);
             StartCoroutine(_gameManager.loadLevelFromJson.LoadFromJson(levelToLoad, this));
         }

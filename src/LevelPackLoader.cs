@@ -43,10 +43,7 @@ public class LevelPackLoader
     }
     public LevelPack LoadLevelPackConfig(int packCount)
     {
-        string _jsonPack = _remoteConfig.GetPackJson(packCount);
-        
-        LevelPack lPack = JsonUtility.FromJson<LevelPack>(_jsonPack);
-        return lPack;
+        return JsonUtility.FromJson<LevelPack>(_remoteConfig.GetPackJson(packCount));
     }
     public int GetPacksCount()
     {

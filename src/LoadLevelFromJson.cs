@@ -21,16 +21,13 @@ public class LoadLevelFromJson
         _gameManager.solutionRecorder.numberOfLevel = levelName;
         _gameManager.colorManager.UpdateColors();
 
-        int widthBoard = _gameManager.widthBoard;
-        int heightBoard = _gameManager.heightBoard;
         _gameManager.inputHandler.SetInputEnabled(false);
         _gameManager.CleanLevel();
 
-        string temp = Resources.Load<TextAsset>(levelName).ToString();
-        Puzzle puzzle = JsonUtility.FromJson<Puzzle>(temp);
+        Puzzle puzzle = JsonUtility.FromJson<Puzzle>(Resources.Load<TextAsset>(levelName).ToString());
 
-        widthBoard = puzzle.rows;
-        heightBoard = puzzle.columns;
+        int widthBoard = puzzle.rows;
+        int heightBoard = puzzle.columns;
         _gameManager.board = new GameObject[widthBoard, heightBoard];
 
         _gameManager.undo = new UndoLoader(_gameManager);

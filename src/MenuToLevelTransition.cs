@@ -52,7 +52,7 @@ public class MenuToLevelTransition {
 
         _gameManager.colorManager.UpdateColors();
         //levelName 
-        string levelToLoad = (_gameManager.levelPackLoader.levelNames[level]);
+        string levelToLoad = _gameManager.levelPackLoader.levelNames[level];
         //read solution
         _gameManager.solutionLoader.ReadSolution(levelToLoad);
         yield return mono.StartCoroutine(_gameManager.loadLevelFromJson.LoadFromJson(levelToLoad, mono));

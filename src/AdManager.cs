@@ -28,7 +28,7 @@ public class AdManager
 	}
 
 	// An interstitial every few finished levels.
-	public void ShowPeriodicAdIdNeeded ()
+	public void ShowPeriodicAdIfNeeded ()
 	{
 		if (++_finishedLevels % LEVELS_BETWEEN_ADS == 0)
 			Advertisement.Show ("video", watched => { });

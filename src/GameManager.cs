@@ -85,7 +85,7 @@ public class GameManager : MonoBehaviour
 	[HideInInspector] public bool isSelectingDirection;
 	bool _playerPlayedAPiece;
 	[HideInInspector] public bool finishLevel = false;
-	Screens aux;
+	Screens screenBeforeStore;
 	[HideInInspector] public SaveLevelChanges saveLevelChanges = new SaveLevelChanges ();
 	public bool SaveSolutionSteps;
 	public Image saveSolutionsBtn;
@@ -319,7 +319,7 @@ public class GameManager : MonoBehaviour
 
 		analytics.LogLevelFinish(playerData.CurrentLevel);
 		CreateLevelFinishAnimator ().Animate ();
-		_adManager.ShowPeriodicAdIdNeeded ();
+		_adManager.ShowPeriodicAdIfNeeded ();
 	}
 
 	public void SaveState ()
@@ -351,7 +351,7 @@ public class GameManager : MonoBehaviour
 		GameObject[] goalsList = GameObject.FindGameObjectsWithTag("Finish");
 		foreach (GameObject go in goalsList)
 		{
-			go.GetComponent<SpriteRenderer>().color = loadLevelFromJson.corAux;
+			go.GetComponent<SpriteRenderer>().color = loadLevelFromJson.goalColor;
 			go.GetComponent<Animator>().enabled = false;
 		}
 	}
@@ -385,7 +385,7 @@ public class GameManager : MonoBehaviour
 
 	public void OpenPanelBuy ()
 	{
-		aux = screens;
+		screenBeforeStore = screens;
 		screens = Screens.store;
 		uiButtons.OpenPanelBuy ();
 		soundManager.PlayUITouch ();
@@ -393,7 +393,7 @@ public class GameManager : MonoBehaviour
 
 	public void ClosePanelBuy ()
 	{
-		screens = aux;
+		screens = screenBeforeStore;
 		StartCoroutine (uiButtons.ClosePanelBuy());
 		soundManager.PlayUITouch ();
 

@@ -67,12 +67,12 @@ public class InputHandler : MonoBehaviour
 		if (selectingDirection && !selectedTransform.GetComponent<Box>().DidExtension) {
 			if (Input.GetMouseButtonDown (0) && inputEnabled) {
 
-				Vector3 a = CheckTouchPosition(Input.mousePosition);
-				if ((a.x <= 14 && a.x >= -1) && (a.y <= 14 && a.y >= -1))
+				Vector3 touchPos = CheckTouchPosition(Input.mousePosition);
+				if ((touchPos.x <= 14 && touchPos.x >= -1) && (touchPos.y <= 14 && touchPos.y >= -1))
                 {
-                    Transform mTouchTransform = CheckTouch(Input.mousePosition);
+                    Transform touchTransform = CheckTouch(Input.mousePosition);
 
-                    if (mTouchTransform != selectedTransform)
+                    if (touchTransform != selectedTransform)
                     {
 
                         Vector3 targetPos = Camera.main.ScreenToWorldPoint(Input.mousePosition) - selectedTransform.position;

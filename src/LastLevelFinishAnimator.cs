@@ -189,10 +189,10 @@ public class LastLevelFinishAnimator : MonoBehaviour, ILevelFinishAnimator
     private IEnumerator FinalAnimationWithCredits()
     {
         _gameManager.colorManager.UpdateColors();
-        var acabou = _gameManager.winning;
-        var anim = acabou.GetComponent<Animator>();
+        var winning = _gameManager.winning;
+        var anim = winning.GetComponent<Animator>();
 
-        acabou.SetActive(true);
+        winning.SetActive(true);
         do
         {
             yield return null;
@@ -202,7 +202,7 @@ public class LastLevelFinishAnimator : MonoBehaviour, ILevelFinishAnimator
         yield return new WaitForSeconds(timeBetweenFade);
 
         _gameManager.objectFromMenu.SetActive(true);
-        acabou.SetActive(false);
+        winning.SetActive(false);
 
         
     }

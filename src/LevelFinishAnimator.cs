@@ -68,12 +68,12 @@ public class LevelFinishAnimator : MonoBehaviour, ILevelFinishAnimator
             bgElementGameObject.GetComponent<BackgroundElement>().ResetToInitialAlphaAndStopAnimating();
         }
 
-        var boxes = GameObject.FindGameObjectsWithTag("Finish");
+        var goals = GameObject.FindGameObjectsWithTag("Finish");
 
-        foreach (var box in boxes)
+        foreach (var goal in goals)
         {
 
-            box.tag = "Blocks";
+            goal.tag = "Blocks";
 
         }
 

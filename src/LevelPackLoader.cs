@@ -41,9 +41,9 @@ public class LevelPackLoader
         get { return _remoteConfig; }
         set { _remoteConfig = value; }
     }
-    public LevelPack LoadLevelPackConfig(int packCount)
+    public LevelPack LoadLevelPackConfig(int packIndex)
     {
-        return JsonUtility.FromJson<LevelPack>(_remoteConfig.GetPackJson(packCount));
+        return JsonUtility.FromJson<LevelPack>(_remoteConfig.GetPackJson(packIndex));
     }
     public int GetPacksCount()
     {
@@ -52,13 +52,13 @@ public class LevelPackLoader
 
     private void SaveLevelsIndexInList()
     {
-        for(int packCount = 0; packCount < GetPacksCount(); packCount++)
+        for(int packIndex = 0; packIndex < GetPacksCount(); packIndex++)
         {
-            for (int levelCount = 0; levelCount < LoadLevelPackConfig(packCount).levels.Count; levelCount++)
+            for (int levelIndex = 0; levelIndex < LoadLevelPackConfig(packIndex).levels.Count; levelIndex++)
             {
-                levelNames.Add(LoadLevelPackConfig(packCount).levels[levelCount]);
-                colorPrimaryPack.Add(LoadLevelPackConfig(packCount).colorPrimaryPack);
-                colorSecundaryPack.Add(LoadLevelPackConfig(packCount).colorSecundaryPack);
+                levelNames.Add(LoadLevelPackConfig(packIndex).levels[levelIndex]);
+                colorPrimaryPack.Add(LoadLevelPackConfig(packIndex).colorPrimaryPack);
+                colorSecundaryPack.Add(LoadLevelPackConfig(packIndex).colorSecundaryPack);
             }
         }
         MakeChangeColorIn10();

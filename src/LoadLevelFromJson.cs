@@ -7,8 +7,8 @@ using UnityEngine;
 public class LoadLevelFromJson
 {
     private GameManager _gameManager;
-    public Color corAux;
-    public string levelNameAux = string.Empty;
+    public Color goalColor;
+    public string loadedLevelName = string.Empty;
 
     public LoadLevelFromJson(GameManager gameManager)
     {
@@ -42,7 +42,7 @@ public class LoadLevelFromJson
             _gameManager.CleanList(_gameManager.previewGameObjects);
             _gameManager.isSelectingDirection = false;
             _gameManager.selectedTransform = null;
-            if (levelNameAux != levelName)
+            if (loadedLevelName != levelName)
             {
                 _gameManager.backgroundElementManager.CleanBackgroundPieces();
                 _gameManager.cameraCalculation.CameraOrtAndPosition(widthBoard);
@@ -72,14 +72,14 @@ public class LoadLevelFromJson
                 int y = (int)goal.position.y;
                 var finish = Object.Instantiate(_gameManager.finish_prefab,
                     new Vector3(x, y, 0), Quaternion.identity);
-                corAux = finish.GetComponent<SpriteRenderer>().color;
+                goalColor = finish.GetComponent<SpriteRenderer>().color;
                 finish.transform.parent = _gameManager.levelGameObjectsHolder.transform;
                 _gameManager.board[x, y] = finish;
                 yield return new WaitForSeconds(0.05f);
             }
         }
         _gameManager.inputHandler.SetInputEnabled(true);
-        levelNameAux = levelName;
+        loadedLevelName = levelName;
         //Alfa principal do background quando ja esta no level;
         BackgroundElement.INITIAL_ALPHA = 0.15f;
         _gameManager._timeTracker.Start();

@@ -63,7 +63,7 @@ public class UIButtons
 		_gameManager.CleanLevel ();
 		_gameManager.RemovePreviews ();
 		_gameManager.backgroundElementManager.CleanBackgroundPieces ();
-		_gameManager.loadLevelFromJson.levelNameAux = string.Empty;
+		_gameManager.loadLevelFromJson.loadedLevelName = string.Empty;
 		foreach (var go in _gameManager.objectsFromLevel)
 			go.SetActive (false);
 		_gameManager.objectFromMenu.SetActive (true);
